@@ -1,0 +1,22 @@
+using EwAPI;
+
+namespace ElectricalAddinSDK.Commands.RibonnBarManager
+{
+    /// <summary>
+    /// Abstract Class which will be used as a basis for the RibbonBar
+    /// Terminal Manager
+    /// </summary>   
+    public abstract class AbstractTerminalManagerRibbonCommand : AbstractMultiManagerRibbonCommand
+    {
+        /// <summary>
+        /// A new one-element array is built on each read; execute uses only its first entry, the
+        /// terminal manager.
+        /// </summary>
+        protected override EwDialogManagerType[] ListOfDialogManagerTypes { get => new EwDialogManagerType[] { EwDialogManagerType.kEwDialogTerminalManager }; }
+
+        public override EwErrorCode execute(EwCommandContextX commandContextX)
+        {
+            return Execute(commandContextX, ListOfDialogManagerTypes[0]);
+        }
+    }
+}
