@@ -6,7 +6,6 @@ namespace EwAPI
 	///  Note: No ending backslash is retrieved.</para>
 	/// </summary>
 	[System.Runtime.InteropServices.Guid("CA92D4AA-598C-4AA5-A40F-27D423DF7025")]
-	[System.Runtime.InteropServices.TypeIdentifier("4714D4C0-5AA9-47F7-82FF-458B341E7052", "EwAPI.EwApplicationFolderPathValue")]
 	public enum EwApplicationFolderPathValue
 	{
 
@@ -46,7 +45,6 @@ namespace EwAPI
 	/// <para>This enumerated data type contains push button styles.</para>
 	/// </summary>
 	[System.Runtime.InteropServices.Guid("C8CCAE75-E104-4B54-843A-A242C57DB4ED")]
-	[System.Runtime.InteropServices.TypeIdentifier("4714D4C0-5AA9-47F7-82FF-458B341E7052", "EwAPI.EwCaptionBarPushButtonStyle")]
 	public enum EwCaptionBarPushButtonStyle
 	{
 
