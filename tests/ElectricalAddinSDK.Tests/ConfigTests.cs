@@ -33,12 +33,13 @@ public class ConfigTests
         {
             var addinLocation = typeof(ConfigTests).Assembly.Location;
             var host = (HostSide)domain.CreateInstanceFromAndUnwrap(addinLocation, typeof(HostSide).FullName);
-            var otherVersion = "NLog, Version=9.9.9.9";
+            // A DLL beside the add-in that nothing in this domain loads before.
+            var otherVersion = "Microsoft.TestPlatform.CoreUtilities, Version=99.0.0.0";
             Assert.Null(host.Load(otherVersion));
 
             host.InitializeAddin();
 
-            Assert.Equal(Path.Combine(Path.GetDirectoryName(addinLocation), "NLog.dll"), host.Load(otherVersion));
+            Assert.Equal(Path.Combine(Path.GetDirectoryName(addinLocation), "Microsoft.TestPlatform.CoreUtilities.dll"), host.Load(otherVersion));
             Assert.Null(host.Load("NoSuchAddinDependency"));
         }
         finally
