@@ -57,6 +57,36 @@ namespace ElectricalAddinSDK.Commands
     public abstract EwErrorCode Execute(EwCommandContextX commandContextX, EwDialogManagerType ewDialogManagerType);
 
     /// <summary>
+    /// Listens to the manager dialog of each type in ListOfDialogManagerTypes: its control is placed
+    /// on that dialog's ribbon when the dialog opens and removed when it closes.
+    /// </summary>
+    public override EwErrorCode Register()
+    {
+      EwErrorCode ewErrorCode = base.Register();
+      if (ewErrorCode != EwErrorCode.EW_NO_ERROR) return ewErrorCode;
+      foreach (EwDialogManagerType ewDialogManagerType in ListOfDialogManagerTypes)
+      {
+        EwManagerDialogX ewManagerDialogX = AddinContainer.Get<EwApplicationX>().getEwManagerDialogObject(ewDialogManagerType, out ewErrorCode);
+        if (ewManagerDialogX == null || ewErrorCode != EwErrorCode.EW_NO_ERROR) return ewErrorCode;
+        ewManagerDialogX.dialogOpened += OnOpenManagerDialog;
+        ewManagerDialogX.dialogClosed += OnCloseManagerDialog;
+        dictOfManagerDialog[ewDialogManagerType] = ewManagerDialogX;
+      }
+      return EwErrorCode.EW_NO_ERROR;
+    }
+
+    public override EwErrorCode Unregister()
+    {
+      foreach (EwManagerDialogX ewManagerDialogX in dictOfManagerDialog.Values)
+      {
+        ewManagerDialogX.dialogOpened -= OnOpenManagerDialog;
+        ewManagerDialogX.dialogClosed -= OnCloseManagerDialog;
+      }
+      dictOfManagerDialog.Clear();
+      return base.Unregister();
+    }
+
+    /// <summary>
     /// Control's caption
     /// </summary>
     protected abstract string ControlCaption { get; }
@@ -280,7 +310,7 @@ namespace ElectricalAddinSDK.Commands
       if (groupCount > 0) return EwErrorCode.EW_NO_ERROR;
       int indexOfTabRibbon = GetIndexOfRibbonTab(ewDialogManagerType, out ewErrorCode);
       if (ewErrorCode != EwErrorCode.EW_NO_ERROR) return ewErrorCode;
-      EwRibbonX ewRibbon = AddinContainer.Get<EwApplicationX>().getEwRibbon(out ewErrorCode);
+      EwRibbonX ewRibbon = GetRibbon(ewDialogManagerType, out ewErrorCode);
       if (ewErrorCode != EwErrorCode.EW_NO_ERROR) return ewErrorCode;
       ewErrorCode = ewRibbon.removeTab(indexOfTabRibbon);
       if (ewErrorCode != EwErrorCode.EW_NO_ERROR) return ewErrorCode;

@@ -63,6 +63,16 @@ namespace EwAPI
 
     public interface EwManagerDialogX
     {
+        /// <summary>
+        /// Raised with the dialog's type when the dialog opens.
+        /// </summary>
+        event System.Action<EwDialogManagerType> dialogOpened;
+
+        /// <summary>
+        /// Raised with the dialog's type when the dialog closes.
+        /// </summary>
+        event System.Action<EwDialogManagerType> dialogClosed;
+
         EwRibbonX getEwRibbon(out EwErrorCode errorCode);
     }
 

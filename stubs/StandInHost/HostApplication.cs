@@ -93,6 +93,10 @@ namespace StandInHost
 
         public bool IsOpen { get; private set; }
 
+        public event Action<EwDialogManagerType> dialogOpened;
+
+        public event Action<EwDialogManagerType> dialogClosed;
+
         public EwRibbonX getEwRibbon(out EwErrorCode errorCode)
         {
             errorCode = EwErrorCode.EW_NO_ERROR;
@@ -102,11 +106,13 @@ namespace StandInHost
         public void Open()
         {
             this.IsOpen = true;
+            this.dialogOpened?.Invoke(this.DialogType);
         }
 
         public void Close()
         {
             this.IsOpen = false;
+            this.dialogClosed?.Invoke(this.DialogType);
         }
     }
 

@@ -30,7 +30,7 @@ public class CommandRegistrationTests : HostTest
         Assert.Equal(EwErrorCode.EW_NO_ERROR, new AddinCommandRegistrator().RegisterAllCommands());
 
         var names = this.Application.CommandManager.Commands.Select(command => command.getName(out _));
-        Assert.Equal(new[] { nameof(RibbonCommand), nameof(OtherRibbonCommand), nameof(QuickAccessCommand), nameof(CaptionCommand) }, names);
+        Assert.Equal(new[] { nameof(RibbonCommand), nameof(OtherRibbonCommand), nameof(QuickAccessCommand), nameof(ManagerCommand), nameof(SymbolCommand), nameof(CaptionCommand) }, names);
         var caption = (CaptionCommand)this.Application.CommandManager.Find(nameof(CaptionCommand));
         Assert.Equal(1, caption.LayoutsBeforeRegister);
     }
@@ -59,7 +59,7 @@ public class CommandRegistrationTests : HostTest
 
         Assert.False(registrator.UnregisterAllCommands());
 
-        Assert.Equal(new[] { nameof(QuickAccessCommand), nameof(OtherRibbonCommand), nameof(RibbonCommand), nameof(CaptionCommand) }, CommandLog.Unregistered);
+        Assert.Equal(new[] { nameof(SymbolCommand), nameof(ManagerCommand), nameof(QuickAccessCommand), nameof(OtherRibbonCommand), nameof(RibbonCommand), nameof(CaptionCommand) }, CommandLog.Unregistered);
         Assert.Single(this.Application.Ribbon.QuickAccessControl.Controls);
         this.Application.CommandManager.addCommand(quickAccess);
         Assert.True(registrator.UnregisterAllCommands());

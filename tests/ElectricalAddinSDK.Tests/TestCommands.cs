@@ -2,6 +2,7 @@ namespace ElectricalAddinSDK.Tests;
 
 using System.Collections.Generic;
 using ElectricalAddinSDK.Commands;
+using ElectricalAddinSDK.Commands.RibonnBarManager;
 using ElectricalAddinSDK.General;
 using EwAPI;
 using StandInHost;
@@ -105,6 +106,66 @@ public class QuickAccessCommand : AbstractQuickAccessToolbarCommand
     public override string getDescription(out EwErrorCode errorCode) => CommandLog.Describe(this, out errorCode);
 
     protected override int GetPositionToInsertCtrl() => Position;
+
+    protected override void DisposeManagedObject() => CommandLog.Unregistered.Add(this.CommandName);
+}
+
+public class ManagerCommand : AbstractMultiManagerRibbonCommand
+{
+    public override string CommandName => nameof(ManagerCommand);
+
+    public override int CreationOrder => 4;
+
+    public EwDialogManagerType? ExecutedFor { get; private set; }
+
+    protected override EwDialogManagerType[] ListOfDialogManagerTypes => new[] { EwDialogManagerType.kEwDialogProjectManager, EwDialogManagerType.kEwDialogReportManager };
+
+    protected override string RibbonTabSelector => "Add-ins";
+
+    protected override string RibbonGroupSelector => "Managers";
+
+    protected override string ControlCaption => "Manager";
+
+    protected override string ControlImagePath => "manager.png";
+
+    protected override EwRibbonControlType RibbonControlType => EwRibbonControlType.kControlButton;
+
+    public override EwErrorCode Execute(EwCommandContextX commandContextX, EwDialogManagerType ewDialogManagerType)
+    {
+        this.ExecutedFor = ewDialogManagerType;
+        return EwErrorCode.EW_NO_ERROR;
+    }
+
+    public override string getDescription(out EwErrorCode errorCode) => CommandLog.Describe(this, out errorCode);
+
+    protected override void DisposeManagedObject() => CommandLog.Unregistered.Add(this.CommandName);
+}
+
+public class SymbolCommand : AbstractSymbolManagerRibbonCommand
+{
+    public override string CommandName => nameof(SymbolCommand);
+
+    public override int CreationOrder => 5;
+
+    public EwDialogManagerType? ExecutedFor { get; private set; }
+
+    protected override string RibbonTabSelector => "Add-ins";
+
+    protected override string RibbonGroupSelector => "Symbols";
+
+    protected override string ControlCaption => "Symbol";
+
+    protected override string ControlImagePath => null;
+
+    protected override EwRibbonControlType RibbonControlType => EwRibbonControlType.kControlButton;
+
+    public override EwErrorCode Execute(EwCommandContextX commandContextX, EwDialogManagerType ewDialogManagerType)
+    {
+        this.ExecutedFor = ewDialogManagerType;
+        return EwErrorCode.EW_NO_ERROR;
+    }
+
+    public override string getDescription(out EwErrorCode errorCode) => CommandLog.Describe(this, out errorCode);
 
     protected override void DisposeManagedObject() => CommandLog.Unregistered.Add(this.CommandName);
 }
