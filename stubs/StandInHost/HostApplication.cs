@@ -91,8 +91,6 @@ namespace StandInHost
 
         public HostRibbon Ribbon { get; } = new HostRibbon();
 
-        public bool IsOpen { get; private set; }
-
         public event Action<EwDialogManagerType> dialogOpened;
 
         public event Action<EwDialogManagerType> dialogClosed;
@@ -105,13 +103,11 @@ namespace StandInHost
 
         public void Open()
         {
-            this.IsOpen = true;
             this.dialogOpened?.Invoke(this.DialogType);
         }
 
         public void Close()
         {
-            this.IsOpen = false;
             this.dialogClosed?.Invoke(this.DialogType);
         }
     }
