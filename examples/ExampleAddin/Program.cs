@@ -15,9 +15,6 @@ public class ExampleAddin : AddinBasicSkeleton
         : base("the licence key that the host gave this add-in")
     {
     }
-
-    // The base registers its calling assembly as the add-in's, so it is called from the add-in's own code.
-    public override bool OnConnectToEwAPI(object ewInteropFactory) => base.OnConnectToEwAPI(ewInteropFactory);
 }
 
 /// <summary>

@@ -111,8 +111,7 @@ namespace ElectricalAddinSDK.Commands
 			if (ewCaptionBar == null || lret != EwErrorCode.EW_NO_ERROR)
 				return lret;
 
-			// This removes every control on the caption bar, not only the one this command added.
-			return ewCaptionBar.removeAll();
+			return ewCaptionBar.removeControl(this.CurrentControl);
 		}
 
 		/// <summary>

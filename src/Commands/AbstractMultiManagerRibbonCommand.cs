@@ -285,8 +285,11 @@ namespace ElectricalAddinSDK.Commands
     /// </summary>
     private EwErrorCode UnregisterFromRibbon(EwDialogManagerType ewDialogManagerType)
     {
-      EwRibbonTabX ewRibbonTab = GetRibbonTab(ewDialogManagerType, out EwErrorCode ewErrorCode);
+      // A tab or group that is missing is not created here: there is nothing to remove.
+      if (GetIndexOfRibbonTab(ewDialogManagerType, out EwErrorCode ewErrorCode) == -1 || ewErrorCode != EwErrorCode.EW_NO_ERROR) return ewErrorCode;
+      EwRibbonTabX ewRibbonTab = GetRibbonTab(ewDialogManagerType, out ewErrorCode);
       if (ewRibbonTab == null || ewErrorCode != EwErrorCode.EW_NO_ERROR) return ewErrorCode;
+      if (GetIndexOfRibbonGroup(ewRibbonTab, out ewErrorCode) == -1 || ewErrorCode != EwErrorCode.EW_NO_ERROR) return ewErrorCode;
       EwRibbonGroupX ewRibbonGroupX = GetRibbonGroup(ewDialogManagerType, ewRibbonTab, out ewErrorCode);
       if (ewRibbonGroupX == null || ewErrorCode != EwErrorCode.EW_NO_ERROR) return ewErrorCode;
       int indexOfControlRibbon = GetIndexOfRibbonControl(ewRibbonGroupX, out ewErrorCode);

@@ -179,7 +179,7 @@ namespace ElectricalAddinSDK.Commands
 			{
 				var ctrl = ewRibbonQAC.getControlAt(i, out EwErrorCode ewErrCtrl);
 				// Controls are matched by command name, and the first match wins.
-				if (ctrl.getCommand(out EwErrorCode ewErrGetCommand).Equals(this.CommandName))
+				if (this.CommandName.Equals(ctrl?.getCommand(out EwErrorCode ewErrGetCommand)))
 				{
 					return ctrl;
 				}

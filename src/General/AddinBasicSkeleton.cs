@@ -94,9 +94,9 @@ public abstract class AddinBasicSkeleton : EwAddIn, System.Runtime.Serialization
             AddinContainer.RegisterInstance(ewApiX);
             AddinContainer.RegisterInstance(ewApplicationX);
             this.ConfigureLogger(ewApplicationX);
-            // The command registrator scans this assembly for commands, and the resource extractor
-            // reads from it.
-            AddinContainer.RegisterInstance(Assembly.GetCallingAssembly());
+            // The command registrator scans the add-in's assembly for commands, and the resource
+            // extractor reads from it.
+            AddinContainer.RegisterInstance(this.GetType().Assembly);
             errorCode = this.BeforeLockingAddinContainer();
             if (errorCode != EwErrorCode.EW_NO_ERROR)
             {
@@ -135,6 +135,7 @@ public abstract class AddinBasicSkeleton : EwAddIn, System.Runtime.Serialization
         errorCode = this.AfterRegisterCommand();
         if (errorCode != EwErrorCode.EW_NO_ERROR)
         {
+            this.addinCommandRegistrator.UnregisterAllCommands();
             throw new Exception("AfterRegisterCommand fail");
         }
 
@@ -162,13 +163,13 @@ public abstract class AddinBasicSkeleton : EwAddIn, System.Runtime.Serialization
             var path = @"SOFTWARE\SOLIDWORKS\SOLIDWORKS Electrical\AddIns\{" + t.GUID.ToString() + "}";
             // Writing under HKEY_LOCAL_MACHINE needs administrator rights. Errors are only written
             // to the console.
-            RegistryKey registryKey = baseKeyMachine.CreateSubKey(path);
+            using RegistryKey registryKey = baseKeyMachine.CreateSubKey(path);
             registryKey.SetValue(null, 0);
             registryKey.SetValue("Description", description);
             registryKey.SetValue("Title", title);
             registryKey.SetValue("Path", dllLocation);
 
-            RegistryKey addInkey = baseKeyCurrent.CreateSubKey(path);
+            using RegistryKey addInkey = baseKeyCurrent.CreateSubKey(path);
             addInkey.SetValue("StartUp", Convert.ToInt32(1), RegistryValueKind.DWord);
         }
         catch (NullReferenceException nl)
@@ -187,10 +188,9 @@ public abstract class AddinBasicSkeleton : EwAddIn, System.Runtime.Serialization
         {
             var path = @"SOFTWARE\SOLIDWORKS\SOLIDWORKS Electrical\AddIns\{" + t.GUID.ToString() + "}";
 
-            // DeleteSubKey throws when the key is missing, so the current-user key is not deleted
-            // if the machine key is already gone.
-            Registry.LocalMachine.DeleteSubKey(path);
-            Registry.CurrentUser.DeleteSubKey(path);
+            // A key that is already missing is skipped, so the other one is still deleted.
+            Registry.LocalMachine.DeleteSubKey(path, false);
+            Registry.CurrentUser.DeleteSubKey(path, false);
         }
         catch (NullReferenceException nl)
         {

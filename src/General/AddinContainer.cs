@@ -114,7 +114,8 @@ namespace ElectricalAddinSDK.General
       // Only the short type name is used, so two types with the same name in different namespaces
       // share one slot. Registering again replaces the instance without disposing the previous
       // one.
-      var serviceTypeRequestedKey = typeof(TService).Name + "," + assembly.FullName;
+      // With no add-in on the stack the key holds the type name alone, as Get then looks it up.
+      var serviceTypeRequestedKey = typeof(TService).Name + "," + assembly?.FullName;
       if (Instance.container.Contains(serviceTypeRequestedKey))
         Instance.container[serviceTypeRequestedKey] = instanceToStore;
       else

@@ -24,7 +24,7 @@ namespace EwAPI.Base
     {
         EwCaptionBarControlX addControl(string command, out EwErrorCode errorCode);
 
-        EwErrorCode removeAll();
+        EwErrorCode removeControl(EwCaptionBarControlX control);
     }
 
     public interface EwCaptionBarControlX

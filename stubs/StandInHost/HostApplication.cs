@@ -177,11 +177,7 @@ namespace StandInHost
             return control;
         }
 
-        public EwErrorCode removeAll()
-        {
-            this.Controls.Clear();
-            return EwErrorCode.EW_NO_ERROR;
-        }
+        public EwErrorCode removeControl(EwCaptionBarControlX control) => this.Controls.Remove(control as HostCaptionBarControl) ? EwErrorCode.EW_NO_ERROR : EwErrorCode.EW_OBJECT_NOT_FOUND;
     }
 
     public class HostCaptionBarControl : EwCaptionBarControlX

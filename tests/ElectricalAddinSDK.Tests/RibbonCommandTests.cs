@@ -113,27 +113,34 @@ public class RibbonCommandTests : HostTest
     public void QuickAccessCommandReusesTheControlOfItsCommand()
     {
         var toolbar = this.Application.Ribbon.QuickAccessControl;
+        toolbar.Controls.Add(null);
+        toolbar.insertControlAt(-1, EwRibbonControlType.kControlButton, null, out _);
         var existing = toolbar.insertControlAt(-1, EwRibbonControlType.kControlButton, "QuickAccessCommand", out _);
         var command = new QuickAccessCommand();
 
         Assert.Equal(EwErrorCode.EW_NO_ERROR, command.Register());
 
-        Assert.Same(existing, Assert.Single(toolbar.Controls));
+        Assert.Equal(3, toolbar.Controls.Count);
+        Assert.Same(existing, toolbar.Controls[2]);
         Assert.Equal("Quick", ((HostRibbonControl)existing).Caption);
     }
 
     [Fact]
     public void CaptionBarCommandAddsItsControlAndReadsThePressedButton()
     {
+        this.Application.CaptionBar.addControl("HostSearch", out _);
         var command = new CaptionCommand();
 
         Assert.Equal(EwErrorCode.EW_NO_ERROR, command.Register());
 
-        var control = Assert.Single(this.Application.CaptionBar.Controls);
+        var control = this.Application.CaptionBar.Controls[1];
         Assert.Equal(("CaptionCommand", "Caption", "caption.png", "Runs the caption command", EwCaptionBarPushButtonStyle.kButtonDropDown), (control.Command, control.Caption, control.ImagePath, control.ToolTip, control.Style));
         this.Application.CommandManager.RunCommand("CaptionCommand 10.7 20 110.2 45");
         Assert.Equal(new Rectangle(10, 20, 100, 25), command.PressedButton);
         this.Application.CommandManager.RunCommand("CaptionCommand 10 20 110");
         Assert.Equal(Rectangle.Empty, command.PressedButton);
+
+        Assert.Equal(EwErrorCode.EW_NO_ERROR, command.Unregister());
+        Assert.Equal("HostSearch", Assert.Single(this.Application.CaptionBar.Controls).Command);
     }
 }
