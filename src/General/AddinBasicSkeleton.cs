@@ -170,7 +170,7 @@ public abstract class AddinBasicSkeleton : EwAddIn, System.Runtime.Serialization
             registryKey.SetValue("Path", dllLocation);
 
             using RegistryKey addInkey = baseKeyCurrent.CreateSubKey(path);
-            addInkey.SetValue("StartUp", Convert.ToInt32(1), RegistryValueKind.DWord);
+            addInkey.SetValue("StartUp", 1, RegistryValueKind.DWord);
         }
         catch (NullReferenceException nl)
         {
@@ -242,8 +242,8 @@ public abstract class AddinBasicSkeleton : EwAddIn, System.Runtime.Serialization
         config.LoggingRules.Add(debugRule);
 
         // Only errors on file
-        var rule2 = new NLog.Config.LoggingRule("*", NLog.LogLevel.Error, fileTarget);
-        config.LoggingRules.Add(rule2);
+        var errorRule = new NLog.Config.LoggingRule("*", NLog.LogLevel.Error, fileTarget);
+        config.LoggingRules.Add(errorRule);
 
         NLog.LogManager.Configuration = config;
         // Every AddinContainer.Get<NLog.Logger>() call relies on this registration.

@@ -132,14 +132,14 @@ namespace ElectricalAddinSDK.General
 
       // Keys are copied so the loop can read a key and its value at the same index. Removal waits
       // until after the loop so those indexes stay aligned.
-      string[] kays = new string[Instance.container.Keys.Count];
-      Instance.container.Keys.CopyTo(kays, 0);
+      string[] keys = new string[Instance.container.Keys.Count];
+      Instance.container.Keys.CopyTo(keys, 0);
 
       var keysToDelete = new List<string>();
 
       for (int i = Instance.container.Count - 1; i >= 0; i--)
       {
-        var key = kays[i];
+        var key = keys[i];
         if (key.Contains(assembly.FullName))
         {
           keysToDelete.Add(key);

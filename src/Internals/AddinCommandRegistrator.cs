@@ -52,15 +52,15 @@ internal class AddinCommandRegistrator
         return success;
     }
 
-    private EwErrorCode RegisterListAbstractCommands(IEnumerable<System.Type> listOfComands)
+    private EwErrorCode RegisterListAbstractCommands(IEnumerable<System.Type> listOfCommands)
     {
-        if (listOfComands.Count() <= 0)
+        if (listOfCommands.Count() <= 0)
         {
             return EwErrorCode.EW_NO_ERROR;
         }
 
         var commandList = new List<AbstractCommand>();
-        foreach (var commandType in listOfComands)
+        foreach (var commandType in listOfCommands)
         {
             // Activator needs a public parameterless constructor on each command type.
             commandList.Add(Activator.CreateInstance(commandType) as AbstractCommand);
@@ -85,13 +85,13 @@ internal class AddinCommandRegistrator
 
     private void RefreshMainRibbonBar()
     {
-        var EwRibbonX = AddinContainer.Get<EwApplicationX>().getEwRibbon(out EwErrorCode errorCode);
-        if (EwRibbonX == null || errorCode != EwErrorCode.EW_NO_ERROR)
+        var ewRibbon = AddinContainer.Get<EwApplicationX>().getEwRibbon(out EwErrorCode errorCode);
+        if (ewRibbon == null || errorCode != EwErrorCode.EW_NO_ERROR)
         {
             return;
         }
 
-        EwRibbonX.recalcLayout();
+        ewRibbon.recalcLayout();
     }
 
     private List<AbstractCommand> listOfCommandRegistered = new List<AbstractCommand>();
