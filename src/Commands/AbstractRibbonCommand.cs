@@ -253,20 +253,20 @@ namespace ElectricalAddinSDK.Commands
         /// </summary>
         protected int GetGroupIDPosition(int nID)
         {
-            EwRibbonTabX currTopRibbon;
-            int nTabInd;
+            EwRibbonTabX currentTab;
+            int nGroupInd;
             EwErrorCode ewErrorCode;
-            currTopRibbon = GetCurrentTab(out ewErrorCode);
-            if (currTopRibbon == null)
+            currentTab = GetCurrentTab(out ewErrorCode);
+            if (currentTab == null)
             {
                 return -1;
             }
-            nTabInd = FindGroupIndexInCurrentTab(currTopRibbon, nID);
-            if (nTabInd == -1)
+            nGroupInd = FindGroupIndexInCurrentTab(currentTab, nID);
+            if (nGroupInd == -1)
             {
                 return -1;
             }
-            return nTabInd;
+            return nGroupInd;
         }
         /// <summary>
         /// Looks in the current group (creating the tab and group if they are missing); returns -1
@@ -274,20 +274,20 @@ namespace ElectricalAddinSDK.Commands
         /// </summary>
         protected int GetCtrlIDPosition(int nID)
         {
-            EwRibbonGroupX currTopRibbon;
-            int nTabInd;
+            EwRibbonGroupX currentGroup;
+            int nCtrlInd;
             EwErrorCode ewErrorCode;
-            currTopRibbon = GetCurrentTabGroup(out ewErrorCode);
-            if (currTopRibbon == null)
+            currentGroup = GetCurrentTabGroup(out ewErrorCode);
+            if (currentGroup == null)
             {
                 return -1;
             }
-            nTabInd = FindCtrlIndexInCurrentGroup(currTopRibbon, nID);
-            if (nTabInd == -1)
+            nCtrlInd = FindCtrlIndexInCurrentGroup(currentGroup, nID);
+            if (nCtrlInd == -1)
             {
                 return -1;
             }
-            return nTabInd;
+            return nCtrlInd;
         }
         #endregion Interface
 
@@ -310,7 +310,7 @@ namespace ElectricalAddinSDK.Commands
             }
 
             var userImagePath = ControlImagePath;
-            if (!string.IsNullOrEmpty((userImagePath)))
+            if (!string.IsNullOrEmpty(userImagePath))
             {
                 // The third argument is the colour value 16777215 (0xFFFFFF), passed unchanged to
                 // the host.
@@ -384,8 +384,7 @@ namespace ElectricalAddinSDK.Commands
 
             // An index of -1 means no tab matched, so the tab is inserted using the selector text.
             // Otherwise the existing tab is reused.
-            EwRibbonTabX result = indexRibbonTab == -1 ? ewRibbon.insertTab(RibbonTabSelector, GetPositionToInsertTab(), out ewErrorCode) : ewRibbon.getTabAt(indexRibbonTab, out ewErrorCode);
-            return result;
+            return indexRibbonTab == -1 ? ewRibbon.insertTab(RibbonTabSelector, GetPositionToInsertTab(), out ewErrorCode) : ewRibbon.getTabAt(indexRibbonTab, out ewErrorCode);
         }
 
         /// <summary>
@@ -416,7 +415,7 @@ namespace ElectricalAddinSDK.Commands
                     return -1;
                 }
 
-                var RibbBarTabX = ewRibbon.getTabAt(indexTab, out ewErrorCode);
+                var ewRibbonTab = ewRibbon.getTabAt(indexTab, out ewErrorCode);
 
                 if (ewErrorCode != EwErrorCode.EW_NO_ERROR)
                 {
@@ -425,7 +424,7 @@ namespace ElectricalAddinSDK.Commands
 
                 if (isSelectorID)
                 {
-                    int xID = RibbBarTabX.getID(out ewErrorCode);
+                    int xID = ewRibbonTab.getID(out ewErrorCode);
 
                     if (ewErrorCode != EwErrorCode.EW_NO_ERROR)
                     {
@@ -439,7 +438,7 @@ namespace ElectricalAddinSDK.Commands
                 }
                 else
                 {
-                    string strCaption = RibbBarTabX.getCaption(out ewErrorCode);
+                    string strCaption = ewRibbonTab.getCaption(out ewErrorCode);
 
                     if (ewErrorCode != EwErrorCode.EW_NO_ERROR)
                     {
