@@ -194,22 +194,22 @@ namespace ElectricalAddinSDK.Commands
       // A selector that parses as an integer is always matched against tab IDs, never captions, so
       // a tab captioned "12" cannot be found by caption.
       bool isId = int.TryParse(RibbonTabSelector, out int tabID);
-      for (int cp = 0; cp < ribbon.getTabCount(out ewErrorCode); cp++)
+      for (int indexTab = 0; indexTab < ribbon.getTabCount(out ewErrorCode); indexTab++)
       {
         if (ewErrorCode != EwErrorCode.EW_NO_ERROR) return -1;
-        EwRibbonTabX tab = ribbon.getTabAt(cp, out ewErrorCode);
+        EwRibbonTabX tab = ribbon.getTabAt(indexTab, out ewErrorCode);
         if (ewErrorCode != EwErrorCode.EW_NO_ERROR) return -1;
         if (isId)
         {
           int nId = tab.getID(out ewErrorCode);
           if (ewErrorCode != EwErrorCode.EW_NO_ERROR) return -1;
-          if (nId == tabID) return cp;
+          if (nId == tabID) return indexTab;
         }
         else
         {
-          string captionId = tab.getCaption(out ewErrorCode);
+          string caption = tab.getCaption(out ewErrorCode);
           if (ewErrorCode != EwErrorCode.EW_NO_ERROR) return -1;
-          if (captionId == RibbonTabSelector) return cp;
+          if (caption == RibbonTabSelector) return indexTab;
         }
       }
       // An ID selector must name an existing tab. Only caption selectors can return -1 and lead to
@@ -241,22 +241,22 @@ namespace ElectricalAddinSDK.Commands
     {
       if (ewRibbonTab == null) throw new ArgumentNullException(nameof(ewRibbonTab));
       bool isId = int.TryParse(RibbonGroupSelector, out int groupID);
-      for (int cp = 0; cp < ewRibbonTab.getGroupCount(out ewErrorCode); cp++)
+      for (int indexGroup = 0; indexGroup < ewRibbonTab.getGroupCount(out ewErrorCode); indexGroup++)
       {
         if (ewErrorCode != EwErrorCode.EW_NO_ERROR) return -1;
-        EwRibbonGroupX group = ewRibbonTab.getGroupAt(cp, out ewErrorCode);
+        EwRibbonGroupX group = ewRibbonTab.getGroupAt(indexGroup, out ewErrorCode);
         if (ewErrorCode != EwErrorCode.EW_NO_ERROR) return -1;
         if (isId)
         {
           int nId = group.getID(out ewErrorCode);
           if (ewErrorCode != EwErrorCode.EW_NO_ERROR) return -1;
-          if (nId == groupID) return cp;
+          if (nId == groupID) return indexGroup;
         }
         else
         {
-          string captionId = group.getCaption(out ewErrorCode);
+          string caption = group.getCaption(out ewErrorCode);
           if (ewErrorCode != EwErrorCode.EW_NO_ERROR) return -1;
-          if (captionId == RibbonGroupSelector) return cp;
+          if (caption == RibbonGroupSelector) return indexGroup;
         }
       }
       if (isId) throw new InvalidOperationException("Impossible to find ribbon group by this ID");
@@ -266,16 +266,16 @@ namespace ElectricalAddinSDK.Commands
     private int GetIndexOfRibbonControl(EwRibbonGroupX ewRibbonGroup, out EwErrorCode ewErrorCode)
     {
       if (ewRibbonGroup == null) throw new ArgumentNullException(nameof(ewRibbonGroup));
-      for (int cp = 0; cp < ewRibbonGroup.getControlCount(out ewErrorCode); cp++)
+      for (int indexCtrl = 0; indexCtrl < ewRibbonGroup.getControlCount(out ewErrorCode); indexCtrl++)
       {
         if (ewErrorCode != EwErrorCode.EW_NO_ERROR) return -1;
-        EwRibbonControlX control = ewRibbonGroup.getControlAt(cp, out ewErrorCode);
+        EwRibbonControlX control = ewRibbonGroup.getControlAt(indexCtrl, out ewErrorCode);
         if (ewErrorCode != EwErrorCode.EW_NO_ERROR) return -1;
-        string captionId = control.getCaption(out ewErrorCode);
+        string caption = control.getCaption(out ewErrorCode);
         if (ewErrorCode != EwErrorCode.EW_NO_ERROR) return -1;
         // The control is matched only by caption. ControlCaption must therefore return the same
         // text at close as at open, and the first control with that caption is the one removed.
-        if (captionId == ControlCaption) return cp;
+        if (caption == ControlCaption) return indexCtrl;
       }
       return -1;
     }
@@ -335,8 +335,8 @@ namespace ElectricalAddinSDK.Commands
         var ribbon = AddinContainer.Get<EwApplicationX>().getEwRibbon(out ewErrorCode);
         return ewErrorCode == EwErrorCode.EW_NO_ERROR ? ribbon : null;
       }
-      var _ewApplicationX = AddinContainer.Get<EwApplicationX>();
-      if (_ewApplicationX == null)
+      var ewApplicationX = AddinContainer.Get<EwApplicationX>();
+      if (ewApplicationX == null)
       {
         // The application is looked up in AddinContainer, so it must have been registered from
         // this add-in's assembly.
@@ -344,7 +344,7 @@ namespace ElectricalAddinSDK.Commands
         return null;
       }
 
-      var ewManagerDialogX = _ewApplicationX.getEwManagerDialogObject(ewDialogManagerType, out ewErrorCode);
+      var ewManagerDialogX = ewApplicationX.getEwManagerDialogObject(ewDialogManagerType, out ewErrorCode);
       if (ewErrorCode != EwErrorCode.EW_NO_ERROR) return null;
       EwRibbonX ribbonManager = ewManagerDialogX.getEwRibbon(out ewErrorCode);
       return ewErrorCode == EwErrorCode.EW_NO_ERROR ? ribbonManager : null;
