@@ -40,8 +40,8 @@ public class EmbeddedResourceExtractor
             return false;
         }
 
-        using FileStream ouputFile = File.Create(outputPath);
-        stream.CopyTo(ouputFile);
+        using FileStream outputFile = File.Create(outputPath);
+        stream.CopyTo(outputFile);
 
         return true;
     }
